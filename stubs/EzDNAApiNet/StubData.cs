@@ -17,7 +17,6 @@ namespace InStep.eDNA.EzDNAApiNet
 		public static List<StubSample> Read()
 		{
 			return File.ReadAllLines(Environment.GetEnvironmentVariable("EDNA_STUB_DATA"))
-				.Where(line => line.Length > 0)
 				.Select(line => line.Split(','))
 				.Select(f => new StubSample(f[0],
 					DateTime.ParseExact(f[1], "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
