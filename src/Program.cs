@@ -59,8 +59,7 @@ namespace ScadaCsharpNodeAdapter
 					// is three fields (time, value, code), otherwise two.
 					if(status != null)
 					{
-						double unixTs = TimeUtils.ToMillisSinceUnixEpoch(ts);
-						measurements.Add(unixTs);
+						measurements.Add(TimeUtils.ToMillisSinceUnixEpoch(ts));
 						measurements.Add(val);
 
 						if (prms.IncludeQuality)
@@ -84,19 +83,17 @@ namespace ScadaCsharpNodeAdapter
 			}
 			else if(prms.RequestType == RequestTypes.PickMeas)
 			{
-				string pickedPtId = "";
 				// Errors from the picker are swallowed so the reply is just empty.
 				try
 				{
 					string p_outPointId;
 					int rc = Configuration.DnaSelectPoint(out p_outPointId);
 					if(rc == 0)
-						pickedPtId = p_outPointId;
+						output = p_outPointId;
 				}
 				catch (Exception)
 				{
 				}
-				output = pickedPtId;
 			}
 			else if(prms.RequestType == RequestTypes.Real)
 			{
